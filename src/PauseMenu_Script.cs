@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PauseMenu_Script : MonoBehaviour {
+	
+	public static bool disableAllButtonClicks;
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SuccessMenu_Script : MonoBehaviour {
+	
+	public static bool disableAllButtonClicks;
+	
+}
