@@ -141,4 +141,73 @@ public class ShopTests {
 		Host.Open(false);
 		Assert.EndsWith(AllButtons, Host.Show());
 	}
+
+	[Theory]
+	[InlineData(Screens.ZoneSelectScreen, "ZoneSelectScreen/Zone2/lock")]
+	[InlineData(Screens.levelSelectScreen, "LevelSelectScreen/Level_1/lock")]
+	public void BuyingUnlocksTheZoneOnlyWhenPaid(Screens screen, string lockPath){
+		MenuSelect_Script.screenToLoad = screen;
+		LevelSelectScreen_Script.selectedZone = 2;
+		Host.Open(false);
+		Host.Wait(1.1f);
+		Assert.True(Host.Tap("buybutton1"));
+		Assert.StartsWith("busy: Processing...\n", Host.Show());
+		Host.Wait(1.1f);
+		Assert.StartsWith("busy: Purchase failed\n", Host.Show());
+		Host.Wait(2.1f);
+		Assert.Equal(Prices + AllButtons, Host.Show());
+		BillingStore.pays = true;
+		Assert.True(Host.Tap("buybutton1"));
+		Host.Wait(1.1f);
+		Assert.Equal("busy: Purchase successful\nZone 2: bought | Zone 3: $0.99 | Hard Zone 1: $1.99 | All Unlock: $2.99\nbuttons: back restore buybutton2 buybutton3 buybutton4", Host.Show());
+		Assert.Equal(1000f, Find(lockPath).localPosition.y);
+		GameControler_Script.zone2Unlock = GameControler_Script.levelsZone2[0].unlockedFlag = false;
+		new GameObject("GameControler").AddComponent<GameControler_Script>();
+		Assert.True(GameControler_Script.zone2Unlock && GameControler_Script.levelsZone2[0].unlockedFlag);
+	}
+
+	[Fact]
+	public void RestoringGivesBackWhatWasBought(){
+		Host.Open(false);
+		Host.Wait(1.1f);
+		Assert.True(Host.Tap("restore"));
+		Assert.StartsWith("busy: Processing...\n", Host.Show());
+		Host.Wait(1.1f);
+		Assert.StartsWith("busy: Nothing to restore\n", Host.Show());
+		Host.Wait(2.1f);
+		BillingStore.bought.AddRange(new[]{"zone3", "hardzone1"});
+		Assert.True(Host.Tap("restore"));
+		Host.Wait(1.1f);
+		Assert.Equal("busy: Restore successful\nZone 2: $0.99 | Zone 3: bought | Hard Zone 1: bought | All Unlock: $2.99\nbuttons: back restore buybutton1 buybutton4", Host.Show());
+		Host.Wait(2.1f);
+		BillingStore.reachable = false;
+		Assert.True(Host.Tap("restore"));
+		Host.Wait(1.1f);
+		Assert.StartsWith("busy: Restore failed\n", Host.Show());
+	}
+
+	[Fact]
+	public void AllUnlockUnlocksEveryLevelAndHidesRemoveAds(){
+		Ads_Script.cachedLocations.Add("Remove_Ads");
+		BillingStore.pays = true;
+		Host.Open(false);
+		Host.Wait(1.1f);
+		Assert.True(Host.Tap("buybutton4"));
+		Host.Wait(1.1f);
+		Assert.Equal("busy: Purchase successful\nZone 2: bought | Zone 3: bought | Hard Zone 1: bought | All Unlock: bought\nbuttons: back restore", Host.Show());
+		Level[][] zones = {GameControler_Script.levelsZone1, GameControler_Script.levelsZone2, GameControler_Script.levelsZone3, GameControler_Script.levelsZoneHard1};
+		Assert.True(zones.All(levels => levels.All(level => level.unlockedFlag)));
+		Assert.Equal("A", PlayerPrefs.GetString("categoryNumber", ""));
+	}
+
+	[Fact]
+	public void APreChosenItemIsBoughtWhenThePricesArrive(){
+		BillingStore.pays = true;
+		Shop_Script shop = Host.Open(false);
+		shop.automaticPurchase = 3;
+		Host.Wait(1.1f);
+		Assert.StartsWith("busy: Processing...\n", Host.Show());
+		Host.Wait(1.1f);
+		Assert.StartsWith("busy: Purchase successful\nZone 2: $0.99 | Zone 3: bought |", Host.Show());
+	}
 }
