@@ -28,6 +28,14 @@ public class ShopTests {
 
 	static Transform Find(string path){ return GameObject.Find(path).transform; }
 
+	//taps a buy or restore button: "Processing...", then the screen once the store has answered
+	static string Ask(string button){
+		Assert.True(Host.Tap(button));
+		Assert.StartsWith("busy: Processing...\n", Host.Show());
+		Host.Wait(1.1f);
+		return Host.Show();
+	}
+
 	[Fact]
 	public void OpeningAsksForPricesAndShowsTheSavedUnlocks(){
 		PlayerPrefs.SetInt("hardZone1Unlock", 1);
@@ -150,16 +158,11 @@ public class ShopTests {
 		LevelSelectScreen_Script.selectedZone = 2;
 		Host.Open(false);
 		Host.Wait(1.1f);
-		Assert.True(Host.Tap("buybutton1"));
-		Assert.StartsWith("busy: Processing...\n", Host.Show());
-		Host.Wait(1.1f);
-		Assert.StartsWith("busy: Purchase failed\n", Host.Show());
+		Assert.StartsWith("busy: Purchase failed\n", Ask("buybutton1"));
 		Host.Wait(2.1f);
 		Assert.Equal(Prices + AllButtons, Host.Show());
 		BillingStore.pays = true;
-		Assert.True(Host.Tap("buybutton1"));
-		Host.Wait(1.1f);
-		Assert.Equal("busy: Purchase successful\nZone 2: bought | Zone 3: $0.99 | Hard Zone 1: $1.99 | All Unlock: $2.99\nbuttons: back restore buybutton2 buybutton3 buybutton4", Host.Show());
+		Assert.Equal("busy: Purchase successful\nZone 2: bought | Zone 3: $0.99 | Hard Zone 1: $1.99 | All Unlock: $2.99\nbuttons: back restore buybutton2 buybutton3 buybutton4", Ask("buybutton1"));
 		Assert.Equal(1000f, Find(lockPath).localPosition.y);
 		GameControler_Script.zone2Unlock = GameControler_Script.levelsZone2[0].unlockedFlag = false;
 		new GameObject("GameControler").AddComponent<GameControler_Script>();
@@ -170,20 +173,13 @@ public class ShopTests {
 	public void RestoringGivesBackWhatWasBought(){
 		Host.Open(false);
 		Host.Wait(1.1f);
-		Assert.True(Host.Tap("restore"));
-		Assert.StartsWith("busy: Processing...\n", Host.Show());
-		Host.Wait(1.1f);
-		Assert.StartsWith("busy: Nothing to restore\n", Host.Show());
+		Assert.StartsWith("busy: Nothing to restore\n", Ask("restore"));
 		Host.Wait(2.1f);
 		BillingStore.bought.AddRange(new[]{"zone3", "hardzone1"});
-		Assert.True(Host.Tap("restore"));
-		Host.Wait(1.1f);
-		Assert.Equal("busy: Restore successful\nZone 2: $0.99 | Zone 3: bought | Hard Zone 1: bought | All Unlock: $2.99\nbuttons: back restore buybutton1 buybutton4", Host.Show());
+		Assert.Equal("busy: Restore successful\nZone 2: $0.99 | Zone 3: bought | Hard Zone 1: bought | All Unlock: $2.99\nbuttons: back restore buybutton1 buybutton4", Ask("restore"));
 		Host.Wait(2.1f);
 		BillingStore.reachable = false;
-		Assert.True(Host.Tap("restore"));
-		Host.Wait(1.1f);
-		Assert.StartsWith("busy: Restore failed\n", Host.Show());
+		Assert.StartsWith("busy: Restore failed\n", Ask("restore"));
 	}
 
 	[Fact]
@@ -192,9 +188,7 @@ public class ShopTests {
 		BillingStore.pays = true;
 		Host.Open(false);
 		Host.Wait(1.1f);
-		Assert.True(Host.Tap("buybutton4"));
-		Host.Wait(1.1f);
-		Assert.Equal("busy: Purchase successful\nZone 2: bought | Zone 3: bought | Hard Zone 1: bought | All Unlock: bought\nbuttons: back restore", Host.Show());
+		Assert.Equal("busy: Purchase successful\nZone 2: bought | Zone 3: bought | Hard Zone 1: bought | All Unlock: bought\nbuttons: back restore", Ask("buybutton4"));
 		Level[][] zones = {GameControler_Script.levelsZone1, GameControler_Script.levelsZone2, GameControler_Script.levelsZone3, GameControler_Script.levelsZoneHard1};
 		Assert.True(zones.All(levels => levels.All(level => level.unlockedFlag)));
 		Assert.Equal("A", PlayerPrefs.GetString("categoryNumber", ""));
