@@ -459,7 +459,7 @@ public class Shop_Script : MonoBehaviour {
 		float gy;
 		// This spreads each button's noise phase evenly. For example, with 4 buttons the step is
 		// 1/5 = 0.2, giving offsets 0, 0.2, 0.4 and 0.6.
-		float incrementTimes = (1f/((float)allButtonVTlist.Length+1));
+		float incrementTimes = 1f/(allButtonVTlist.Length+1);
 		for(int i=0; i<allButtonVTlist.Length; i++){
 			// PerlinNoise returns roughly 0 to 1, so gx and gy fall near -0.2 to 0.2. That gives
 			// about ±0.1 of position wobble, ±10 degrees of rotation and a scale of 0.9 to 1.1.
