@@ -9,7 +9,8 @@ using Xunit;
 // The shop's jobs, run through the example host's scene.
 public class ShopTests {
 
-	const string Connecting = "busy: Connecting to store...\nZone 2: --.-- | Zone 3: --.-- | Hard Zone 1: --.-- | All Unlock: --.--\n";
+	const string NoPrices = "Zone 2: --.-- | Zone 3: --.-- | Hard Zone 1: --.-- | All Unlock: --.--\n";
+	const string Connecting = "busy: Connecting to store...\n" + NoPrices;
 	const string Prices = "Zone 2: $0.99 | Zone 3: $0.99 | Hard Zone 1: $1.99 | All Unlock: $2.99\n";
 	const string AllButtons = "buttons: back restore buybutton1 buybutton2 buybutton3 buybutton4";
 	readonly StringWriter log = new StringWriter();
@@ -63,7 +64,7 @@ public class ShopTests {
 		Assert.StartsWith("busy: Store not available\n", Host.Show());
 		Host.Wait(2.1f);
 		Assert.True(Host.Tap("buybutton1"));
-		Assert.Equal("Zone 2: --.-- | Zone 3: --.-- | Hard Zone 1: --.-- | All Unlock: --.--\nbuttons: back buybutton1 buybutton2 buybutton3 buybutton4", Host.Show());
+		Assert.Equal(NoPrices + "buttons: back buybutton1 buybutton2 buybutton3 buybutton4", Host.Show());
 		Assert.DoesNotContain("IAP Request", log.ToString());
 	}
 
@@ -79,7 +80,7 @@ public class ShopTests {
 		if(escape) Host.Escape(); else Assert.True(Host.Tap("close"));
 		Assert.StartsWith("busy: Store not available\n", Host.Show());
 		Host.Wait(3f);
-		Assert.Equal(Connecting.Substring(Connecting.IndexOf('\n') + 1) + "buttons: back buybutton1 buybutton2 buybutton3 buybutton4", Host.Show());
+		Assert.Equal(NoPrices + "buttons: back buybutton1 buybutton2 buybutton3 buybutton4", Host.Show());
 	}
 
 	[Theory]
