@@ -1,14 +1,15 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 // The example host: opens the shop with the settings given as arguments, then takes commands from
 // standard input and prints what the screen shows after each.
-if(Array.IndexOf(args, "slow") >= 0) BillingStore.delay = 5f;
-if(Array.IndexOf(args, "unreachable") >= 0) BillingStore.reachable = false;
-if(Array.IndexOf(args, "ads") >= 0) Ads_Script.cachedLocations.Add("Remove_Ads");
-if(Array.IndexOf(args, "amazon") >= 0) GameControler_Script.currentAndroidBuildType = androidBuildType.Amazon;
+if(args.Contains("slow")) BillingStore.delay = 5f;
+if(args.Contains("unreachable")) BillingStore.reachable = false;
+if(args.Contains("ads")) Ads_Script.cachedLocations.Add("Remove_Ads");
+if(args.Contains("amazon")) GameControler_Script.currentAndroidBuildType = androidBuildType.Amazon;
 
-Host.Open(Array.IndexOf(args, "level") >= 0);
+Host.Open(args.Contains("level"));
 Console.WriteLine(Host.Show());
 string line;
 while((line = Console.ReadLine()) != null){
